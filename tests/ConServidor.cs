@@ -1,3 +1,6 @@
+// Mono's System.Configuration is not safe when WCF reads it from several threads at once.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace AppServerBridge.Tests {
     using System;
     using System.Net;
