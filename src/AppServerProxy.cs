@@ -460,7 +460,10 @@ namespace AppServerBridge {
             // same values even if building the channel fails.
             g_valueA = valueA;
             g_valueB = valueB;
+            ServiceReference.IAppServerService anterior = com;
             com = (new KactusDiscovery.ServiceWrapper<AppServerBridge.ServiceReference.IAppServerService>(valueA, valueB)).Channel;
+            // The previous channel is aborted, not closed, as a transport failure may have faulted it.
+            if (anterior != null) ((System.ServiceModel.IClientChannel)(anterior)).Abort();
         }
 
         private void OnChannelFaulted(object sender, EventArgs e) {
