@@ -19,7 +19,7 @@ namespace AppServerBridge {
         /// Appended to the exception type name when a call cannot be retried, so the client sees an
         /// inactivity message instead of the raw transport text.
         /// </summary>
-        string Message = "El tiempo de inactividad ha sido superado, por favor ingrese nuevamente";
+        string MensajeInactividad = "El tiempo de inactividad ha sido superado, por favor ingrese nuevamente";
         ServiceReference.IAppServerService com;
         /// <summary>
         /// Kept from the last ProgramLogin call so InicializaServer can log in again with the same
@@ -155,7 +155,7 @@ namespace AppServerBridge {
             catch (TimeoutException ex) {
                 // Unlike a communication failure, a timeout here is not retried and is reported
                 // with the inactivity message.
-                throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + Message);
+                throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + MensajeInactividad);
             }
             catch (Exception e) {
                 throw new System.Runtime.InteropServices.COMException(e.GetType().FullName + e.Message);
@@ -174,7 +174,7 @@ namespace AppServerBridge {
                 return com.AS_GetProviderNames();
             }
             catch (TimeoutException ex) {
-                throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + Message);
+                throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + MensajeInactividad);
             }
             catch (Exception e) {
                 throw new System.Runtime.InteropServices.COMException(e.GetType().FullName + e.Message);
@@ -193,7 +193,7 @@ namespace AppServerBridge {
                 return com.AS_GetParams(ProviderName, ref OwnerData);
             }
             catch (TimeoutException ex) {
-                throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + Message);
+                throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + MensajeInactividad);
             }
             catch (Exception e) {
                 throw new System.Runtime.InteropServices.COMException(e.GetType().FullName + e.Message);
@@ -212,7 +212,7 @@ namespace AppServerBridge {
                 return com.AS_RowRequest(ProviderName, Row, RequestType, ref OwnerData);
             }
             catch (TimeoutException ex) {
-                throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + Message);
+                throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + MensajeInactividad);
             }
             catch (Exception e) {
                 throw new System.Runtime.InteropServices.COMException(e.GetType().FullName + e.Message);
@@ -238,7 +238,7 @@ namespace AppServerBridge {
             }
             catch (TimeoutException ex)
             {
-                throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + Message);
+                throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + MensajeInactividad);
             }
             catch (Exception e)
             {
@@ -308,10 +308,10 @@ namespace AppServerBridge {
             catch (CommunicationException ex) {
                 // Generic is never retried; both transport failures surface as the inactivity
                 // message.
-                throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + Message);
+                throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + MensajeInactividad);
             }
             catch (TimeoutException ex) {
-                throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + Message);
+                throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + MensajeInactividad);
             }
             catch (Exception e) {
                 throw new System.Runtime.InteropServices.COMException(e.GetType().FullName + e.Message);
@@ -328,10 +328,10 @@ namespace AppServerBridge {
                 throw new System.Runtime.InteropServices.COMException(ex.Message);
             }
             catch (CommunicationException ex) {
-                throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + "  " + Message);
+                throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + "  " + MensajeInactividad);
             }
             catch (TimeoutException ex) {
-                throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + "  " + Message);
+                throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + "  " + MensajeInactividad);
             }
             catch (Exception e) {
                 throw new System.Runtime.InteropServices.COMException(e.GetType().FullName + "  " + e.Message);
@@ -347,10 +347,10 @@ namespace AppServerBridge {
                 throw new System.Runtime.InteropServices.COMException(ex.Message);
             }
             catch (CommunicationException ex) {
-                throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + "  " + Message);
+                throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + "  " + MensajeInactividad);
             }
             catch (TimeoutException ex) {
-                throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + "  " + Message);
+                throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + "  " + MensajeInactividad);
             }
             catch (Exception e) {
                 throw new System.Runtime.InteropServices.COMException(e.GetType().FullName + "  " + e.Message);
@@ -369,10 +369,10 @@ namespace AppServerBridge {
                 throw new System.Runtime.InteropServices.COMException(ex.Message);
             }
             catch (CommunicationException ex) {
-                throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + "  " + Message);
+                throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + "  " + MensajeInactividad);
             }
             catch (TimeoutException ex) {
-                throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + "  " + Message);
+                throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + "  " + MensajeInactividad);
             }
             catch (Exception e) {
                 throw new System.Runtime.InteropServices.COMException(e.GetType().FullName + "  " + e.Message);
@@ -389,10 +389,10 @@ namespace AppServerBridge {
                 throw new System.Runtime.InteropServices.COMException(ex.Message);
             }
             catch (CommunicationException ex) {
-                throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + "  " + Message);
+                throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + "  " + MensajeInactividad);
             }
             catch (TimeoutException ex) {
-                throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + "  " + Message);
+                throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + "  " + MensajeInactividad);
             }
             catch (Exception e) {
                 throw new System.Runtime.InteropServices.COMException(e.GetType().FullName + "  " + e.Message);
@@ -408,10 +408,10 @@ namespace AppServerBridge {
                 throw new System.Runtime.InteropServices.COMException(ex.Message);
             }
             catch (CommunicationException ex) {
-                throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + "  " + Message);
+                throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + "  " + MensajeInactividad);
             }
             catch (TimeoutException ex) {
-                throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + "  " + Message);
+                throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + "  " + MensajeInactividad);
             }
             catch (Exception e) {
                 throw new System.Runtime.InteropServices.COMException(e.GetType().FullName + "  " + e.Message);
