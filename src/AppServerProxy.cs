@@ -226,7 +226,6 @@ namespace AppServerBridge {
                 // No reconnect happens here; a communication failure is passed straight to the
                 // caller as a COM error.
                 com.AS_Execute(ProviderName, CommandText, ref Params, ref OwnerData);
-                return;
             }
             catch (FaultException ex)
             {
@@ -270,12 +269,12 @@ namespace AppServerBridge {
             catch (CommunicationException ex) {
                 // A transport failure returns 0 with the exception text instead of throwing, and
                 // the output is set to the integer 0 rather than an array.
-                p_data_out = (object)0;
+                p_data_out = 0;
                 p_txtError = ex.Message;
                 return 0;
             }
             catch (TimeoutException ex) {
-                p_data_out = (object)0;
+                p_data_out = 0;
                 p_txtError = ex.Message;
                 return 0;
             }
@@ -382,8 +381,7 @@ namespace AppServerBridge {
         public int GenerarRMT(object pDataIN) {
             try {
                 object[] P_IN = (object[])pDataIN;
-                int result = com.GenerarRMT(P_IN);
-                return result;
+                return com.GenerarRMT(P_IN);
             }
             catch (FaultException ex) {
                 throw new System.Runtime.InteropServices.COMException(ex.Message);
