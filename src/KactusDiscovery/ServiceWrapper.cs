@@ -3,16 +3,16 @@ namespace KactusDiscovery {
 
 
     /// <summary>
-    /// Builds the channel to the app server: valueA is its host name and valueB its port.
+    /// Builds the channel to the app server at net.tcp://host:puerto/.
     /// Mono has no Windows transport security, so the binding runs with security mode None.
     /// </summary>
     public class ServiceWrapper<T> {
 
         public T Channel { get; private set; }
 
-        public ServiceWrapper(string valueA, string valueB) {
+        public ServiceWrapper(string host, string puerto) {
             NetTcpBinding binding = new NetTcpBinding(SecurityMode.None);
-            EndpointAddress direccion = new EndpointAddress("net.tcp://" + valueA + ":" + valueB + "/");
+            EndpointAddress direccion = new EndpointAddress("net.tcp://" + host + ":" + puerto + "/");
             Channel = new ChannelFactory<T>(binding, direccion).CreateChannel();
         }
     }
